@@ -1,0 +1,85 @@
+using System;
+using Spine.Unity;
+using UnityEngine;
+
+namespace Spine
+{
+	/// <summary>
+	/// One-shot skill effect. It destroys itself when its animation completes. On the "attack"
+	/// event it hits enemies within 6 units on its facing side.
+	/// </summary>
+	public class CompleteAnim : MonoBehaviour
+	{
+		public int type;
+
+		public SkeletonAnimation skeleton;
+
+		public bool isR;
+
+		public int damage;
+
+		private float distance;
+
+		private void Start()
+		{
+			AnimationState state = this.skeleton.state;
+			state.Complete += this.CompleteAnimation;
+			AnimationState state2 = this.skeleton.state;
+			state2.Event += this.ActiveSkill;
+		}
+
+		private void CompleteAnimation(TrackEntry entry)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+
+		private void ActiveSkill(TrackEntry entry, global::Spine.Event e)
+		{
+			bool flag = e.data.name == "attack";
+			if (flag)
+			{
+				this.HitEnemy(6f);
+			}
+		}
+
+		private void HitEnemy(float distanceCanAttack)
+		{
+			for (int i = 0; i < GameManager.AllEnemy.Count; i++)
+			{
+				// Unity's object test is false for destroyed enemies, so those stay in AllEnemy
+				// but are skipped.
+				bool flag = GameManager.AllEnemy[i];
+				if (flag)
+				{
+					this.distance = Mathf.Abs(base.transform.position.x - GameManager.AllEnemy[i].transform.position.x);
+					// With isR false, only enemies strictly to the left are hit. With isR true,
+					// enemies to the right or at the same x are hit.
+					bool flag2 = (this.distance < distanceCanAttack && GameManager.AllEnemy[i].transform.position.x < base.transform.position.x) && !this.isR;
+					if (flag2)
+					{
+						GameManager.AllEnemy[i].GetComponent<EnemyController>().Hit_Player(this.damage, 0, true, false);
+					}
+					else
+					{
+						bool flag3 = this.distance < distanceCanAttack && GameManager.AllEnemy[i].transform.position.x >= base.transform.position.x && this.isR;
+						if (flag3)
+						{
+							GameManager.AllEnemy[i].GetComponent<EnemyController>().Hit_Player(this.damage, 0, true, false);
+						}
+					}
+				}
+			}
+		}
+
+		private void OnTriggerEnter2D(Collider2D other)
+		{
+			bool flag = this.type == 5 && other.gameObject.CompareTag("Enemy");
+			if (flag)
+			{
+				// Type 5 also damages on contact. The EnemyController is looked up from the parent
+				// because the collider may sit on a child object.
+				other.gameObject.GetComponentInParent<EnemyController>().Hit_Player(this.damage, 2, false, true);
+			}
+		}
+	}
+}
