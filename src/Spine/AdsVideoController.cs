@@ -1,0 +1,13 @@
+using Heyzap;
+using UnityEngine;
+
+namespace Spine
+{
+    public class AdsVideoController : MonoBehaviour
+    {
+        public static void ShowAdFull()
+        {
+            HZInterstitialAd.Show();
+        }
+    }
+}
