@@ -69,6 +69,7 @@ public class BattleTests : GameTest
     public void TutorialBattleWaitsForStartInstanceStage1()
     {
         UIGamePlayController battle = Battle(0, 5f);
+        Assert.Equal("Stage 1", battle.textMeshStage.text);
         Assert.Empty(GameManager.AllEnemy);
         Assert.False(battle.systemJoytick.activeSelf);
         Assert.False(battle.btnPause.activeSelf);
