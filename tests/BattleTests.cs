@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Spine;
 using UnityEngine;
 using Xunit;
@@ -89,7 +91,14 @@ public class BattleTests : GameTest
         Kill(1);
         Host.Run(6f);
         Assert.Equal(6, GameManager.AllEnemy.Count);
-        Assert.All(GameManager.AllEnemy.Skip(4), e => Assert.Contains(e.name, new[] { "Enemy 0(Clone)", "Enemy 1(Clone)" }));
+        HashSet<string> drawn = new HashSet<string>(GameManager.AllEnemy.Skip(4).Select(e => e.name));
+        for (int i = 0; i < 20; i++)
+        {
+            Kill(GameManager.AllEnemy.Count - 1);
+            Host.Run(6f);
+            drawn.UnionWith(GameManager.AllEnemy.Skip(1).Select(e => e.name));
+        }
+        Assert.Equal(new[] { "Enemy 0(Clone)", "Enemy 1(Clone)", "Enemy 2(Clone)" }, drawn.OrderBy(n => n));
         Kill();
         Host.Run(0.1f);
         Assert.True(GameManager.isStop);
@@ -115,7 +124,9 @@ public class BattleTests : GameTest
     [Fact]
     public void EndlessBatchesGrowAndEachKillBandSendsItsBossThenRaisesTheTier()
     {
-        UIGamePlayController battle = Battle(88, 3f);
+        UIGamePlayController battle = Battle(88);
+        Assert.Equal(17, Host.Scene.Count(g => g.name.StartsWith("Enemy") && !g.activeSelf));
+        Host.Run(2.9f);
         Assert.Equal("Black Hole", battle.textMeshStage.text);
         Assert.Equal(8, GameManager.AllEnemy.Count);
         Kill();
@@ -316,6 +327,10 @@ public class BattleTests : GameTest
         Assert.True(UniRate.Instance.TapRate());
         Assert.Equal(1, GameManager.rate);
         Assert.Equal(6, GameManager.countAds);
+        Object.Destroy(battle.gameObject);
+        Host.Run(Host.Step);
+        System.Delegate rated = (System.Delegate)typeof(UniRate).GetField("OnUserAttemptToRate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRate.Instance);
+        Assert.True(rated == null || rated.GetInvocationList().All(d => d.Target != battle));
     }
 
     [Theory]

@@ -303,6 +303,11 @@ namespace Spine
 			GameManager.rate = 1;
 		}
 
+		private void OnDestroy()
+		{
+			UniRate.Instance.OnUserAttemptToRate -= this.OnUserAttemptToRate;
+		}
+
 		private void checkStage()
 		{
 			this.crrStage = GameManager.stage;
@@ -467,7 +472,7 @@ namespace Spine
 			{
 				GameObject original = (GameObject)Resources.Load("Enemy/" + i);
 				this.enemy = pool.Spawn(original, new Vector3(0f, -2.02f, 0f), Quaternion.identity).gameObject;
-				UnityEngine.Object.Destroy(this.enemy);
+				this.pool.Despawn(this.enemy.transform);
 			}
 		}
 
@@ -655,7 +660,7 @@ namespace Spine
 		{
 			this.countTurnEndless++;
 			this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -2.05f, 0f);
-			GameObject gameObject = pool.Spawn(Resources.Load("Enemy/" + this.listTam[UnityEngine.Random.Range(0, this.listTam.Count - 1)]) as GameObject, this.PosInstance, Quaternion.identity).gameObject;
+			GameObject gameObject = pool.Spawn(Resources.Load("Enemy/" + this.listTam[UnityEngine.Random.Range(0, this.listTam.Count)]) as GameObject, this.PosInstance, Quaternion.identity).gameObject;
 			gameObject.gameObject.GetComponent<EnemyController>().EnemyKilled += this.OnDeath;
 			GameManager.AllEnemy.Add(gameObject);
 			// Spawns randomEnemy enemies 0.1 s apart, then resets the counter for the next batch.
