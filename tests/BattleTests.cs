@@ -330,7 +330,7 @@ public class BattleTests : GameTest
         Object.Destroy(battle.gameObject);
         Host.Run(Host.Step);
         System.Delegate rated = (System.Delegate)typeof(UniRate).GetField("OnUserAttemptToRate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRate.Instance);
-        Assert.True(rated == null || rated.GetInvocationList().All(d => d.Target != battle));
+        Assert.True(rated == null || rated.GetInvocationList().All(d => !ReferenceEquals(d.Target, battle)));
     }
 
     [Theory]
