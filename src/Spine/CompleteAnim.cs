@@ -35,8 +35,7 @@ namespace Spine
 
 		private void ActiveSkill(TrackEntry entry, global::Spine.Event e)
 		{
-			bool flag = e.data.name == "attack";
-			if (flag)
+			if (e.data.name == "attack")
 			{
 				this.HitEnemy(6f);
 			}
@@ -48,24 +47,18 @@ namespace Spine
 			{
 				// Unity's object test is false for destroyed enemies, so those stay in AllEnemy
 				// but are skipped.
-				bool flag = GameManager.AllEnemy[i];
-				if (flag)
+				if (GameManager.AllEnemy[i])
 				{
 					this.distance = Mathf.Abs(base.transform.position.x - GameManager.AllEnemy[i].transform.position.x);
 					// With isR false, only enemies strictly to the left are hit. With isR true,
 					// enemies to the right or at the same x are hit.
-					bool flag2 = (this.distance < distanceCanAttack && GameManager.AllEnemy[i].transform.position.x < base.transform.position.x) && !this.isR;
-					if (flag2)
+					if ((this.distance < distanceCanAttack && GameManager.AllEnemy[i].transform.position.x < base.transform.position.x) && !this.isR)
 					{
 						GameManager.AllEnemy[i].GetComponent<EnemyController>().Hit_Player(this.damage, 0, true, false);
 					}
-					else
+					else if (this.distance < distanceCanAttack && GameManager.AllEnemy[i].transform.position.x >= base.transform.position.x && this.isR)
 					{
-						bool flag3 = this.distance < distanceCanAttack && GameManager.AllEnemy[i].transform.position.x >= base.transform.position.x && this.isR;
-						if (flag3)
-						{
-							GameManager.AllEnemy[i].GetComponent<EnemyController>().Hit_Player(this.damage, 0, true, false);
-						}
+						GameManager.AllEnemy[i].GetComponent<EnemyController>().Hit_Player(this.damage, 0, true, false);
 					}
 				}
 			}
@@ -73,8 +66,7 @@ namespace Spine
 
 		private void OnTriggerEnter2D(Collider2D other)
 		{
-			bool flag = this.type == 5 && other.gameObject.CompareTag("Enemy");
-			if (flag)
+			if (this.type == 5 && other.gameObject.CompareTag("Enemy"))
 			{
 				// Type 5 also damages on contact. The EnemyController is looked up from the parent
 				// because the collider may sit on a child object.

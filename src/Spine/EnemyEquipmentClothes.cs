@@ -148,11 +148,9 @@ namespace Spine
 				Slot slot = component.skeleton.FindSlot(slotRegionPair.slot1);
 				// Only the first seven attachments entries are changed. Any further entries are
 				// walked but left untouched.
-				bool flag = this.id < 7;
-				if (flag)
+				if (this.id < 7)
 				{
-					bool flag2 = this.namesprite[idSkin][this.id] == "Null";
-					if (flag2)
+					if (this.namesprite[idSkin][this.id] == "Null")
 					{
 						// Clears the slot so art from an earlier skin does not stay visible.
 						slot.Attachment = null;

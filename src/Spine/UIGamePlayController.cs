@@ -178,31 +178,25 @@ namespace Spine
 			this.checkPet();
 			this.checkBtnSpecial();
 			this.SetClipSpecial();
-			bool flag = this.crrStage < 80;
-			if (flag)
+			if (this.crrStage < 80)
 			{
 				this.checkIndexEnemy();
 				this.textMeshMaxWave.text = GameManager.DataInstace[this.crrStage].Length.ToString();
 				this.textMeshMaxWave.Commit();
 			}
+			else if (this.crrStage < 88)
+			{
+				this.checkIndexBoss();
+			}
 			else
 			{
-				bool flag2 = this.crrStage < 88;
-				if (flag2)
-				{
-					this.checkIndexBoss();
-				}
-				else
-				{
-					this.checkIndexEndLess();
-				}
+				this.checkIndexEndLess();
 			}
 		}
 
 		private void checkBtnSpecial()
 		{
-			bool flag = GameManager.idZodiac > -1;
-			if (flag)
+			if (GameManager.idZodiac > -1)
 			{
 				this.BtnSpecial.SetActive(true);
 				// idZodiac indexes both nameSpriteZodiac and mat, so it must be 0–3 and mat needs
@@ -235,20 +229,17 @@ namespace Spine
 
 		private void Update()
 		{
-			bool flag = this.crrStage < 80;
-			if (flag)
+			if (this.crrStage < 80)
 			{
 				// Win needs every wave spawned and no enemy left. checkWin keeps this per-frame
 				// test from firing Win twice.
-				bool flag2 = this.checkListEnemyDie(0) && !this.checkWin && this.countWave == GameManager.DataInstace[this.crrStage].Length;
-				if (flag2)
+				if (this.checkListEnemyDie(0) && !this.checkWin && this.countWave == GameManager.DataInstace[this.crrStage].Length)
 				{
 					this.Win();
 				}
 				// countWave is 0 until the first wave finishes spawning, so the label shows "Wave
 				// 1" rather than "Wave 0".
-				bool flag3 = this.countWave < 1;
-				if (flag3)
+				if (this.countWave < 1)
 				{
 					this.textMeshWave.text = "Wave 1";
 					this.textMeshWave.Commit();
@@ -260,8 +251,7 @@ namespace Spine
 				}
 			}
 			// Checked every frame so a change to the music setting takes effect mid-battle.
-			bool flag4 = GameManager.key_music == 0;
-			if (flag4)
+			if (GameManager.key_music == 0)
 			{
 				this.AudioGamePlay.mute = true;
 			}
@@ -273,8 +263,7 @@ namespace Spine
 
 		private void checkPet()
 		{
-			bool flag = GameManager.idPet >= 0;
-			if (flag)
+			if (GameManager.idPet >= 0)
 			{
 				UnityEngine.Object.Instantiate(Resources.Load("Pet/" + GameManager.idPet), new Vector3(this.Player.transform.position.x, -0.7f, 0f), Quaternion.identity);
 			}
@@ -286,8 +275,7 @@ namespace Spine
 			// least three clips.
 			int num = UnityEngine.Random.Range(0, 3);
 			this.AudioGamePlay.clip = this.AudioClipClip[num];
-			bool flag = GameManager.key_music == 0;
-			if (flag)
+			if (GameManager.key_music == 0)
 			{
 				this.AudioGamePlay.mute = true;
 			}
@@ -311,14 +299,12 @@ namespace Spine
 		private void checkStage()
 		{
 			this.crrStage = GameManager.stage;
-			bool flag = this.crrStage < 80;
-			if (flag)
+			if (this.crrStage < 80)
 			{
 				this.idBG = this.crrStage / 10;
 				// With Tutorial at 0 nothing spawns on a timer. StartInstanceStage1 starts the
 				// waves later and turns the joystick back on.
-				bool flag2 = GameManager.Tutorial == 0;
-				if (flag2)
+				if (GameManager.Tutorial == 0)
 				{
 					this.btnPause.SetActive(false);
 					this.systemJoytick.SetActive(false);
@@ -332,23 +318,19 @@ namespace Spine
 				this.randomEnemy = (this.crrStage / 10 + 1) * 2;
 				this.textMeshStage.text = "Stage " + (this.crrStage + 1);
 			}
+			else if (this.crrStage < 88)
+			{
+				// Boss stages 80–87 give backgrounds 0–7 and labels "Boss 1" to "Boss 8".
+				// InstanceBackground clamps the background id to 5.
+				this.idBG = this.crrStage - 80;
+				base.Invoke("InstanceBossSoLo", 2f);
+				this.textMeshStage.text = "Boss " + (this.crrStage - 79);
+			}
 			else
 			{
-				bool flag3 = this.crrStage < 88;
-				if (flag3)
-				{
-					// Boss stages 80–87 give backgrounds 0–7 and labels "Boss 1" to "Boss 8".
-					// InstanceBackground clamps the background id to 5.
-					this.idBG = this.crrStage - 80;
-					base.Invoke("InstanceBossSoLo", 2f);
-					this.textMeshStage.text = "Boss " + (this.crrStage - 79);
-				}
-				else
-				{
-					this.idBG = UnityEngine.Random.Range(0, 6);
-					this.textMeshStage.text = "Black Hole";
-					base.Invoke("InstanceEnemyEndless", 2f);
-				}
+				this.idBG = UnityEngine.Random.Range(0, 6);
+				this.textMeshStage.text = "Black Hole";
+				base.Invoke("InstanceEnemyEndless", 2f);
 			}
 			this.textMeshStage.Commit();
 			this.InstanceBackground();
@@ -362,8 +344,7 @@ namespace Spine
 
 		private void checkExpAndClipExp()
 		{
-			bool flag = this.crrStage < 80;
-			if (flag)
+			if (this.crrStage < 80)
 			{
 				// Experience per kill. Example: stage 4 gives 10 + 4 * 25 = 110. Pet 0 adds a
 				// fifth (110 becomes 132). Talent 7 then adds a percentage taken from
@@ -374,18 +355,15 @@ namespace Spine
 			{
 				this.ExpS = 50 + this.crrStage * 12;
 			}
-			bool flag2 = GameManager.idPet == 0;
-			if (flag2)
+			if (GameManager.idPet == 0)
 			{
 				this.ExpS += this.ExpS / 5;
 			}
-			bool flag3 = GameManager.levelTalentDef[7] > 0;
-			if (flag3)
+			if (GameManager.levelTalentDef[7] > 0)
 			{
 				this.ExpS += (int)((float)this.ExpS * Data.TalentDef[7][GameManager.levelTalentDef[7]] / 100f);
 			}
-			bool flag4 = GameManager.levelPlayer < 80;
-			if (flag4)
+			if (GameManager.levelPlayer < 80)
 			{
 				// levelPlayer is assumed to be 1 or more, since ExpMaxlevelPlayer is read at
 				// levelPlayer - 1. The bar's y offset grows by the fraction of the level already
@@ -400,8 +378,7 @@ namespace Spine
 
 		private void InstanceBackground()
 		{
-			bool flag = this.idBG > 5;
-			if (flag)
+			if (this.idBG > 5)
 			{
 				this.idBG = 5;
 			}
@@ -440,12 +417,10 @@ namespace Spine
 				for (int j = 0; j < GameManager.DataInstace[this.crrStage][i].Length; j++)
 				{
 					this.IndexEnemy = GameManager.DataInstace[this.crrStage][i][j];
-					bool flag = !this.listTam.Contains(this.IndexEnemy);
-					if (flag)
+					if (!this.listTam.Contains(this.IndexEnemy))
 					{
 						GameObject original = (GameObject)Resources.Load("Enemy/" + this.IndexEnemy);
-						bool flag2 = original == null;
-						if (flag2)
+						if (original == null)
 						{
 							UnityEngine.Debug.Log(this.IndexEnemy.ToString() + this.crrStage + "va" + i + "va" + j);
 						}
@@ -480,8 +455,7 @@ namespace Spine
 		{
 			// Win is ignored once Lose has fired, and Lose once Win has. This keeps the first
 			// result final. isStop also ends the InstanceEnemyBoss loop.
-			bool flag = !this.checkLose;
-			if (flag)
+			if (!this.checkLose)
 			{
 				this.checkWin = true;
 				GameManager.isStop = true;
@@ -511,13 +485,11 @@ namespace Spine
 			stWin.transform.localPosition = Vector3.zero;
 			// Only staged wins advance the stage. Winning stage 79 sets stage to 80, and key_stage
 			// can follow it there.
-			bool flag = GameManager.stage < 80;
-			if (flag)
+			if (GameManager.stage < 80)
 			{
 				GameManager.stage++;
 			}
-			bool flag2 = GameManager.stage > GameManager.key_stage && this.crrStage < 80;
-			if (flag2)
+			if (GameManager.stage > GameManager.key_stage && this.crrStage < 80)
 			{
 				GameManager.key_stage = GameManager.stage;
 			}
@@ -528,8 +500,7 @@ namespace Spine
 		public void Lose()
 		{
 			// Mirrors Win: ignored once a win has been recorded.
-			bool flag = !this.checkWin;
-			if (flag)
+			if (!this.checkWin)
 			{
 				this.checkLose = true;
 				Time.timeScale = 0.5f;
@@ -560,8 +531,7 @@ namespace Spine
 		private bool checkListEnemyDie(int number)
 		{
 			bool result;
-			bool flag = GameManager.AllEnemy.Count <= number;
-			if (flag)
+			if (GameManager.AllEnemy.Count <= number)
 			{
 				result = true;
 			}
@@ -576,20 +546,17 @@ namespace Spine
 		{
 			// Re-runs every 2.5 s while waves remain. A new wave starts only when three or fewer
 			// enemies are alive, so waves can overlap.
-			bool flag = this.countWave < GameManager.DataInstace[this.crrStage].Length && !this.checkWin;
-			if (flag)
+			if (this.countWave < GameManager.DataInstace[this.crrStage].Length && !this.checkWin)
 			{
 				base.Invoke("InstanceEnemy", 2.5f);
-				bool flag2 = this.checkListEnemyDie(3);
-				if (flag2)
+				if (this.checkListEnemyDie(3))
 				{
 					this.InstanceWave();
 				}
 			}
 			// On stages 9, 19, … 79, once all waves are spawned, the wave loop is stopped and the
 			// repeating boss loop takes over.
-			bool flag3 = (this.crrStage + 1) % 10 == 0 && this.countWave == GameManager.DataInstace[this.crrStage].Length;
-			if (flag3)
+			if ((this.crrStage + 1) % 10 == 0 && this.countWave == GameManager.DataInstace[this.crrStage].Length)
 			{
 				this.InstanceEnemyBoss();
 				base.CancelInvoke("InstanceEnemy");
@@ -603,29 +570,23 @@ namespace Spine
 			this.Enemy = GameManager.DataInstace[this.crrStage][this.countWave][this.countEnemyofTurn];
 			// Enemies 25 and 13 spawn higher than the ground line of -2.05. X is a whole number
 			// from -11 to 17.
-			bool flag = this.Enemy == 25;
-			if (flag)
+			if (this.Enemy == 25)
 			{
 				this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -1f, 0f);
 			}
+			else if (this.Enemy == 13)
+			{
+				this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -1.6f, 0f);
+			}
 			else
 			{
-				bool flag2 = this.Enemy == 13;
-				if (flag2)
-				{
-					this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -1.6f, 0f);
-				}
-				else
-				{
-					this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -2.05f, 0f);
-				}
+				this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -2.05f, 0f);
 			}
 			this.enemy = pool.Spawn(Resources.Load("Enemy/" + this.Enemy) as GameObject, this.PosInstance, Quaternion.identity).gameObject;
 			this.enemy.gameObject.GetComponent<EnemyController>().EnemyKilled += this.OnDeath;
 			GameManager.AllEnemy.Add(this.enemy);
 			this.countEnemyofTurn++;
-			bool flag3 = this.countEnemyofTurn < GameManager.DataInstace[this.crrStage][this.countWave].Length;
-			if (flag3)
+			if (this.countEnemyofTurn < GameManager.DataInstace[this.crrStage][this.countWave].Length)
 			{
 				base.Invoke("InstanceWave", 0.1f);
 			}
@@ -640,11 +601,9 @@ namespace Spine
 		{
 			// Re-runs every 6 s until isStop is set, adding a batch whenever four or fewer enemies
 			// are alive.
-			bool flag = !GameManager.isStop;
-			if (flag)
+			if (!GameManager.isStop)
 			{
-				bool flag2 = this.checkListEnemyDie(4);
-				if (flag2)
+				if (this.checkListEnemyDie(4))
 				{
 					this.InstanceEnemyBoss1();
 				}
@@ -664,8 +623,7 @@ namespace Spine
 			gameObject.gameObject.GetComponent<EnemyController>().EnemyKilled += this.OnDeath;
 			GameManager.AllEnemy.Add(gameObject);
 			// Spawns randomEnemy enemies 0.1 s apart, then resets the counter for the next batch.
-			bool flag = this.countTurnEndless < this.randomEnemy;
-			if (flag)
+			if (this.countTurnEndless < this.randomEnemy)
 			{
 				base.Invoke("InstanceEnemyBoss1", 0.1f);
 			}
@@ -704,8 +662,7 @@ namespace Spine
 				this.Enemy = 28;
 				break;
 			}
-			bool flag = this.Enemy == 25;
-			if (flag)
+			if (this.Enemy == 25)
 			{
 				this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -1f, 0f);
 			}
@@ -724,8 +681,7 @@ namespace Spine
 		private void InstanceEnemyEndless()
 		{
 			base.Invoke("InstanceEnemyEndless", 5f);
-			bool flag = this.checkListEnemyDie(3);
-			if (flag)
+			if (this.checkListEnemyDie(3))
 			{
 				this.SinhConEndless();
 			}
@@ -743,8 +699,7 @@ namespace Spine
 			this.countTurnEndless++;
 			// Picks enemy ids 0–13. Only 13 spawns at the higher line.
 			this.Enemy = UnityEngine.Random.Range(0, 14);
-			bool flag = this.Enemy != 13;
-			if (flag)
+			if (this.Enemy != 13)
 			{
 				this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -2.05f, 0f);
 			}
@@ -757,15 +712,13 @@ namespace Spine
 			gameObject.gameObject.GetComponent<EnemyController>().EnemyKilled += this.OnDeath;
 			GameManager.AllEnemy.Add(gameObject);
 			// Each finished batch makes the next one larger by one enemy, from 8 up to 24.
-			bool flag2 = this.countTurnEndless < this.EnemyEndless;
-			if (flag2)
+			if (this.countTurnEndless < this.EnemyEndless)
 			{
 				base.Invoke("SinhConEndless", 0.1f);
 			}
 			else
 			{
-				bool flag3 = this.EnemyEndless < 24;
-				if (flag3)
+				if (this.EnemyEndless < 24)
 				{
 					this.EnemyEndless++;
 				}
@@ -774,16 +727,91 @@ namespace Spine
 			// countKill1 bands from 10 to 2000 kills each spawn their boss (21–27) once, in order,
 			// gated by countBoss. Each boss raises tier a by one, capped at 8. The boss keeps the
 			// old stats; the new tier applies to enemies spawned after it.
-			bool flag4 = this.countKill1 >= 10 && this.countKill1 < 40;
-			if (flag4)
+			if (this.countKill1 >= 10 && this.countKill1 < 40)
 			{
-				bool flag5 = this.countBoss == 0;
-				if (flag5)
+				if (this.countBoss == 0)
 				{
 					this.InstanceBossEndless(21);
 					this.countBoss++;
-					bool flag6 = this.a < 8;
-					if (flag6)
+					if (this.a < 8)
+					{
+						this.a++;
+					}
+				}
+				this.checkIhpAndIdmg();
+			}
+			else if (this.countKill1 >= 40 && this.countKill1 < 80)
+			{
+				if (this.countBoss == 1)
+				{
+					this.InstanceBossEndless(22);
+					this.countBoss++;
+					if (this.a < 8)
+					{
+						this.a++;
+					}
+				}
+				this.checkIhpAndIdmg();
+			}
+			else if (this.countKill1 >= 80 && this.countKill1 < 150)
+			{
+				if (this.countBoss == 2)
+				{
+					this.InstanceBossEndless(23);
+					this.countBoss++;
+					if (this.a < 8)
+					{
+						this.a++;
+					}
+				}
+				this.checkIhpAndIdmg();
+			}
+			else if (this.countKill1 >= 150 && this.countKill1 < 400)
+			{
+				if (this.countBoss == 3)
+				{
+					this.InstanceBossEndless(24);
+					this.countBoss++;
+					if (this.a < 8)
+					{
+						this.a++;
+					}
+				}
+				this.checkIhpAndIdmg();
+			}
+			else if (this.countKill1 >= 400 && this.countKill1 < 700)
+			{
+				if (this.countBoss == 4)
+				{
+					this.InstanceBossEndless(25);
+					this.countBoss++;
+					if (this.a < 8)
+					{
+						this.a++;
+					}
+				}
+				this.checkIhpAndIdmg();
+			}
+			else if (this.countKill1 >= 700 && this.countKill1 < 1200)
+			{
+				if (this.countBoss == 5)
+				{
+					this.InstanceBossEndless(26);
+					this.countBoss++;
+					if (this.a < 8)
+					{
+						this.a++;
+					}
+				}
+				this.checkIhpAndIdmg();
+			}
+			else if (this.countKill1 >= 1200 && this.countKill1 < 2000)
+			{
+				if (this.countBoss == 6)
+				{
+					this.InstanceBossEndless(27);
+					this.countBoss++;
+					if (this.a < 8)
 					{
 						this.a++;
 					}
@@ -792,143 +820,26 @@ namespace Spine
 			}
 			else
 			{
-				bool flag7 = this.countKill1 >= 40 && this.countKill1 < 80;
-				if (flag7)
+				// Also reached with fewer than 10 kills. countBoss is 7
+				// only after bosses 21–27 have spawned, so boss 28 closes
+				// the cycle and resetting both counters starts it again.
+				if (this.countBoss == 7)
 				{
-					bool flag8 = this.countBoss == 1;
-					if (flag8)
+					this.InstanceBossEndless(28);
+					this.countBoss = 0;
+					this.countKill1 = 0;
+					if (this.a < 8)
 					{
-						this.InstanceBossEndless(22);
-						this.countBoss++;
-						bool flag9 = this.a < 8;
-						if (flag9)
-						{
-							this.a++;
-						}
-					}
-					this.checkIhpAndIdmg();
-				}
-				else
-				{
-					bool flag10 = this.countKill1 >= 80 && this.countKill1 < 150;
-					if (flag10)
-					{
-						bool flag11 = this.countBoss == 2;
-						if (flag11)
-						{
-							this.InstanceBossEndless(23);
-							this.countBoss++;
-							bool flag12 = this.a < 8;
-							if (flag12)
-							{
-								this.a++;
-							}
-						}
-						this.checkIhpAndIdmg();
-					}
-					else
-					{
-						bool flag13 = this.countKill1 >= 150 && this.countKill1 < 400;
-						if (flag13)
-						{
-							bool flag14 = this.countBoss == 3;
-							if (flag14)
-							{
-								this.InstanceBossEndless(24);
-								this.countBoss++;
-								bool flag15 = this.a < 8;
-								if (flag15)
-								{
-									this.a++;
-								}
-							}
-							this.checkIhpAndIdmg();
-						}
-						else
-						{
-							bool flag16 = this.countKill1 >= 400 && this.countKill1 < 700;
-							if (flag16)
-							{
-								bool flag17 = this.countBoss == 4;
-								if (flag17)
-								{
-									this.InstanceBossEndless(25);
-									this.countBoss++;
-									bool flag18 = this.a < 8;
-									if (flag18)
-									{
-										this.a++;
-									}
-								}
-								this.checkIhpAndIdmg();
-							}
-							else
-							{
-								bool flag19 = this.countKill1 >= 700 && this.countKill1 < 1200;
-								if (flag19)
-								{
-									bool flag20 = this.countBoss == 5;
-									if (flag20)
-									{
-										this.InstanceBossEndless(26);
-										this.countBoss++;
-										bool flag21 = this.a < 8;
-										if (flag21)
-										{
-											this.a++;
-										}
-									}
-									this.checkIhpAndIdmg();
-								}
-								else
-								{
-									bool flag22 = this.countKill1 >= 1200 && this.countKill1 < 2000;
-									if (flag22)
-									{
-										bool flag23 = this.countBoss == 6;
-										if (flag23)
-										{
-											this.InstanceBossEndless(27);
-											this.countBoss++;
-											bool flag24 = this.a < 8;
-											if (flag24)
-											{
-												this.a++;
-											}
-										}
-										this.checkIhpAndIdmg();
-									}
-									else
-									{
-										// Also reached with fewer than 10 kills. countBoss is 7
-										// only after bosses 21–27 have spawned, so boss 28 closes
-										// the cycle and resetting both counters starts it again.
-										bool flag25 = this.countBoss == 7;
-										if (flag25)
-										{
-											this.InstanceBossEndless(28);
-											this.countBoss = 0;
-											this.countKill1 = 0;
-											bool flag26 = this.a < 8;
-											if (flag26)
-											{
-												this.a++;
-											}
-										}
-										this.checkIhpAndIdmg();
-									}
-								}
-							}
-						}
+						this.a++;
 					}
 				}
+				this.checkIhpAndIdmg();
 			}
 		}
 
 		private void InstanceBossEndless(int idBoss)
 		{
-			bool flag = idBoss != 25;
-			if (flag)
+			if (idBoss != 25)
 			{
 				this.PosInstance = new Vector3((float)UnityEngine.Random.Range(-11, 18), -2.05f, 0f);
 			}
@@ -948,16 +859,14 @@ namespace Spine
 			// reset each cycle.
 			this.countKill++;
 			this.countKill1++;
-			bool flag = GameManager.levelPlayer < 80;
-			if (flag)
+			if (GameManager.levelPlayer < 80)
 			{
 				GameManager.Exp += this.ExpS;
 				// Example: ExpS 110 against a level max of 1000 moves the bar by 0.11. On
 				// level-up, Exp restarts at 0 with any excess dropped, and the bar returns to -1
 				// (empty).
 				this.clipExp.ClipRect = new Rect(0f, this.clipExp.ClipRect.y + (float)this.ExpS / (float)GameManager.ExpMaxlevelPlayer[GameManager.levelPlayer - 1], 1f, 1f);
-				bool flag2 = GameManager.Exp >= GameManager.ExpMaxlevelPlayer[GameManager.levelPlayer - 1];
-				if (flag2)
+				if (GameManager.Exp >= GameManager.ExpMaxlevelPlayer[GameManager.levelPlayer - 1])
 				{
 					GameManager.Exp = 0;
 					this.clipExp.ClipRect = new Rect(0f, -1f, 1f, 1f);
@@ -966,8 +875,7 @@ namespace Spine
 				}
 			}
 			// The gauge fills only while the special skill is not active and a zodiac is chosen.
-			bool flag3 = !GameManager.isZodiac && GameManager.idZodiac > -1;
-			if (flag3)
+			if (!GameManager.isZodiac && GameManager.idZodiac > -1)
 			{
 				GameManager.ExpSpecial++;
 				this.SetClipSpecial();
@@ -979,8 +887,7 @@ namespace Spine
 		{
 			// 50 kills fill the gauge: 25 kills give y = -0.5. At 50 or more the value is clamped
 			// to 50 and the button becomes usable.
-			bool flag = GameManager.ExpSpecial < 50;
-			if (flag)
+			if (GameManager.ExpSpecial < 50)
 			{
 				this.clipSpecial.ClipRect = new Rect(0f, -1f + (float)GameManager.ExpSpecial / 50f, 1f, 1f);
 				this.spriteZodiac.color = new Color(0.4f, 0.4f, 0.4f, 1f);
@@ -1004,34 +911,24 @@ namespace Spine
 			// rated and key_stage is at least 2. Otherwise a full ad may show, always on boss or
 			// endless stages, or on even counts after key_stage 5. countAds increases on every
 			// call.
-			bool flag = GameManager.countAds % 5 == 0 && GameManager.countAds > 0 && GameManager.key_stage >= 2 && GameManager.rate == 0;
-			if (flag)
+			if (GameManager.countAds % 5 == 0 && GameManager.countAds > 0 && GameManager.key_stage >= 2 && GameManager.rate == 0)
 			{
 				UniRate.Instance.PromptIfNetworkAvailable();
 			}
-			else
+			else if (GameManager.key_stage > 5 && this.crrStage >= 80 && GameManager.isShowAds == 0)
 			{
-				bool flag2 = GameManager.key_stage > 5 && this.crrStage >= 80 && GameManager.isShowAds == 0;
-				if (flag2)
+				if (this.crrStage < 88)
 				{
-					bool flag3 = this.crrStage < 88;
-					if (flag3)
-					{
-						AdsVideoController.ShowAdFull();
-					}
-					else
-					{
-						AdsVideoController.ShowAdFull();
-					}
+					AdsVideoController.ShowAdFull();
 				}
 				else
 				{
-					bool flag4 = GameManager.key_stage > 5 && GameManager.countAds % 2 == 0 && GameManager.isShowAds == 0;
-					if (flag4)
-					{
-						AdsVideoController.ShowAdFull();
-					}
+					AdsVideoController.ShowAdFull();
 				}
+			}
+			else if (GameManager.key_stage > 5 && GameManager.countAds % 2 == 0 && GameManager.isShowAds == 0)
+			{
+				AdsVideoController.ShowAdFull();
 			}
 			GameManager.countAds++;
 		}
