@@ -22,10 +22,8 @@ namespace Spine
 
 		private void Start()
 		{
-			AnimationState state = this.skeleton.state;
-			state.Complete += this.CompleteAnimation;
-			AnimationState state2 = this.skeleton.state;
-			state2.Event += this.ActiveSkill;
+			this.skeleton.state.Complete += this.CompleteAnimation;
+			this.skeleton.state.Event += this.ActiveSkill;
 		}
 
 		private void CompleteAnimation(TrackEntry entry)

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using Spine;
 using Spine.Unity;
@@ -140,11 +139,8 @@ namespace Spine
 			this.atlas = this.atlasAsset.GetAtlas();
 			// Reset on every call, so Equipment can be called again to switch skins.
 			this.id = 0;
-			IEnumerator enumerator = this.attachments.GetEnumerator();
-			while (enumerator.MoveNext())
+			foreach (EnemyEquipmentClothes.SlotRegionPair slotRegionPair in this.attachments)
 			{
-				object obj = enumerator.Current;
-				EnemyEquipmentClothes.SlotRegionPair slotRegionPair = (EnemyEquipmentClothes.SlotRegionPair)obj;
 				Slot slot = component.skeleton.FindSlot(slotRegionPair.slot1);
 				// Only the first seven attachments entries are changed. Any further entries are
 				// walked but left untouched.

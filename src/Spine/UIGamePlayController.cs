@@ -530,16 +530,7 @@ namespace Spine
 		/// </summary>
 		private bool checkListEnemyDie(int number)
 		{
-			bool result;
-			if (GameManager.AllEnemy.Count <= number)
-			{
-				result = true;
-			}
-			else
-			{
-				result = false;
-			}
-			return result;
+			return GameManager.AllEnemy.Count <= number;
 		}
 
 		private void InstanceEnemy()
