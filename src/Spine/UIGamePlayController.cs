@@ -47,7 +47,7 @@ namespace Spine
 
 		private int idBG;
 
-		private int randomEnemy;
+		private int enemyPerBatch;
 
 		public tk2dTextMesh textMeshMaxWave;
 
@@ -99,7 +99,7 @@ namespace Spine
 
 		private int countBoss;
 
-		private int a;
+		private int tierEndless;
 
 		private int countKill1;
 
@@ -110,7 +110,7 @@ namespace Spine
 		private int ICoin = 20;
 
 		/// <summary>
-		/// arrayHp, arrayDmg and arrayCoin are endless-mode tiers indexed by a, which stops at 8.
+		/// arrayHp, arrayDmg and arrayCoin are endless-mode tiers indexed by tierEndless, which stops at 8.
 		/// All three must keep nine entries.
 		/// </summary>
 		private float[] arrayHp = new float[]
@@ -315,7 +315,7 @@ namespace Spine
 				}
 				// Batch size for the tenth-stage boss loop. Example: stage 25 gives (2 + 1) * 2 =
 				// 6 enemies per batch.
-				this.randomEnemy = (this.crrStage / 10 + 1) * 2;
+				this.enemyPerBatch = (this.crrStage / 10 + 1) * 2;
 				this.textMeshStage.text = "Stage " + (this.crrStage + 1);
 			}
 			else if (this.crrStage < 88)
@@ -613,8 +613,8 @@ namespace Spine
 			GameObject gameObject = pool.Spawn(Resources.Load("Enemy/" + this.listTam[UnityEngine.Random.Range(0, this.listTam.Count)]) as GameObject, this.PosInstance, Quaternion.identity).gameObject;
 			gameObject.gameObject.GetComponent<EnemyController>().EnemyKilled += this.OnDeath;
 			GameManager.AllEnemy.Add(gameObject);
-			// Spawns randomEnemy enemies 0.1 s apart, then resets the counter for the next batch.
-			if (this.countTurnEndless < this.randomEnemy)
+			// Spawns enemyPerBatch enemies 0.1 s apart, then resets the counter for the next batch.
+			if (this.countTurnEndless < this.enemyPerBatch)
 			{
 				base.Invoke("InstanceEnemyBoss1", 0.1f);
 			}
@@ -680,9 +680,9 @@ namespace Spine
 
 		private void checkIhpAndIdmg()
 		{
-			this.Ihp = this.arrayHp[this.a];
-			this.Idmg = this.arrayDmg[this.a];
-			this.ICoin = this.arrayCoin[this.a];
+			this.Ihp = this.arrayHp[this.tierEndless];
+			this.Idmg = this.arrayDmg[this.tierEndless];
+			this.ICoin = this.arrayCoin[this.tierEndless];
 		}
 
 		private void SinhConEndless()
@@ -716,7 +716,7 @@ namespace Spine
 				this.countTurnEndless = 0;
 			}
 			// countKill1 bands from 10 to 2000 kills each spawn their boss (21–27) once, in order,
-			// gated by countBoss. Each boss raises tier a by one, capped at 8. The boss keeps the
+			// gated by countBoss. Each boss raises tierEndless by one, capped at 8. The boss keeps the
 			// old stats; the new tier applies to enemies spawned after it.
 			if (this.countKill1 >= 10 && this.countKill1 < 40)
 			{
@@ -724,9 +724,9 @@ namespace Spine
 				{
 					this.InstanceBossEndless(21);
 					this.countBoss++;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
@@ -737,9 +737,9 @@ namespace Spine
 				{
 					this.InstanceBossEndless(22);
 					this.countBoss++;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
@@ -750,9 +750,9 @@ namespace Spine
 				{
 					this.InstanceBossEndless(23);
 					this.countBoss++;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
@@ -763,9 +763,9 @@ namespace Spine
 				{
 					this.InstanceBossEndless(24);
 					this.countBoss++;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
@@ -776,9 +776,9 @@ namespace Spine
 				{
 					this.InstanceBossEndless(25);
 					this.countBoss++;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
@@ -789,9 +789,9 @@ namespace Spine
 				{
 					this.InstanceBossEndless(26);
 					this.countBoss++;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
@@ -802,9 +802,9 @@ namespace Spine
 				{
 					this.InstanceBossEndless(27);
 					this.countBoss++;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
@@ -819,9 +819,9 @@ namespace Spine
 					this.InstanceBossEndless(28);
 					this.countBoss = 0;
 					this.countKill1 = 0;
-					if (this.a < 8)
+					if (this.tierEndless < 8)
 					{
-						this.a++;
+						this.tierEndless++;
 					}
 				}
 				this.checkIhpAndIdmg();
